@@ -1,0 +1,5 @@
+public class GameManager
+{
+    public static readonly GameManager Instance = new GameManager();
+    public int selected_Level;
+}
