@@ -46,4 +46,39 @@ public class GameTests
         Assert.Equal("Loaded Splash\nLoaded MainMenu\nOpenURL https://example.com/more-games\nOpenURL https://example.com/rate\n"
             + "AdMob interstitial\nLoaded Level_Selection\nLoaded MainMenu\n", output.ToString().Replace("\r", ""));
     }
+
+    static void ShowsOnlyCar(int car, float maskHeight)
+    {
+        for (int i = 0; i < 3; i++) Assert.Equal(i == car, Active("Car" + i));
+        Assert.Equal(maskHeight, GameObject.Find("Mask").transform.position.y);
+    }
+
+    [Fact]
+    public void Car_selection_shows_the_chosen_car_and_moves_the_mask()
+    {
+        Car_Selection.Car_Number = 1;
+        Run("load Car_Selection", "wait 0.1");
+        ShowsOnlyCar(1, -3.2f);
+    }
+
+    [Fact]
+    public void Next_and_back_wrap_around_and_reload_with_the_new_car()
+    {
+        Car_Selection.Car_Number = 2;
+        Run("load Car_Selection", "send Car_Selection Btn_Next_Click", "wait 0.1");
+        ShowsOnlyCar(0, -3.4f);
+        Run("send Car_Selection Btn_Back_Click", "wait 0.1");
+        ShowsOnlyCar(2, -3f);
+    }
+
+    [Fact]
+    public void Car_selection_buttons_open_settings_levels_and_menu()
+    {
+        Run("load Car_Selection", "send Car_Selection Setting");
+        Assert.True(Active("Control_Selection"));
+        Run("send Car_Selection Select_Car Btn_Car");
+        Assert.Equal("Level_Selection", Engine.scene);
+        Run("load Car_Selection", "send Car_Selection Goto_MainMenu");
+        Assert.Equal("MainMenu", Engine.scene);
+    }
 }
