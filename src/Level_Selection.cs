@@ -83,12 +83,12 @@ public class Level_Selection : MonoBehaviour {
 
     public IEnumerator Select_Level(GameObject gm)
     {
+        GameObject.Find("Loading").GetComponent<SpriteRenderer>().enabled = true;
+        GameObject.Find("Loading").GetComponent<BoxCollider>().enabled = true;
             yield return new WaitForSeconds(0.9f);
         // The button's tag must be the level number as text or int.Parse throws; the scene loaded
         // is "Level" plus that number.
         GameManager.Instance.selected_Level = (int.Parse(gm.tag));
-        GameObject.Find("Loading").GetComponent<SpriteRenderer>().enabled = true;
-        GameObject.Find("Loading").GetComponent<BoxCollider>().enabled = true;
         Application.LoadLevel("Level" + GameManager.Instance.selected_Level);
         print("Select_Level");
       

@@ -81,4 +81,45 @@ public class GameTests
         Run("load Car_Selection", "send Car_Selection Goto_MainMenu");
         Assert.Equal("MainMenu", Engine.scene);
     }
+
+    [Fact]
+    public void Level_selection_unlocks_only_the_levels_saved_as_won()
+    {
+        PlayerPrefsX.SetBool("level3", false);
+        Run("load Level_Selection", "wait 0.1");
+        Assert.False(Active("Lock3"));
+        Assert.True(GameObject.Find("Btn_Level3").GetComponent<BoxCollider>().enabled);
+        Assert.True(Active("Lock10"));
+        Assert.False(GameObject.Find("Btn_Level10").GetComponent<BoxCollider>().enabled);
+        Run("send Level_Selection Select_Level Btn_Level10", "wait 1");
+        Assert.Equal("Level_Selection", Engine.scene);
+    }
+
+    [Fact]
+    public void Selecting_a_level_shows_loading_then_loads_it()
+    {
+        PlayerPrefsX.SetBool("level3", false);
+        Run("load Level_Selection", "wait 0.1", "send Level_Selection Select_Level Btn_Level3");
+        Assert.True(GameObject.Find("Loading").GetComponent<SpriteRenderer>().enabled);
+        Run("wait 0.8");
+        Assert.Equal("Level_Selection", Engine.scene);
+        Run("wait 0.1");
+        Assert.Equal(3, GameManager.Instance.selected_Level);
+        Assert.Equal("Level3", Engine.scene);
+    }
+
+    [Fact]
+    public void Level_selection_back_to_the_menu_shows_a_unity_ad()
+    {
+        Run("load Level_Selection", "send Level_Selection Goto_MainMenu");
+        Assert.Contains("Unity ad\nLoaded MainMenu", output.ToString().Replace("\r", ""));
+    }
+
+    [Fact]
+    public void Level_selection_runs_at_normal_time()
+    {
+        Time.timeScale = 0;
+        Run("load Level_Selection");
+        Assert.Equal(1, Time.timeScale);
+    }
 }
