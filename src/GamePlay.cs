@@ -66,7 +66,7 @@ public class GamePlay : MonoBehaviour
         // WaitForSeconds uses scaled time, so the countdown does not advance while gamestop holds
         // timeScale at 0.
         StartCoroutine(Game_time());
-       
+        SetScene();
     }
     void SetScene()
     {

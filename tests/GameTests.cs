@@ -1,6 +1,8 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -25,6 +27,17 @@ public class GameTests
     static bool Active(string name)
     {
         return GameObject.Find(name) != null;
+    }
+
+    static T Get<T>(string name)
+    {
+        return Engine.objects.First(o => o.name == name).GetComponent<T>();
+    }
+
+    static void Level(int number)
+    {
+        PlayerPrefsX.SetBool("level" + number, false);
+        Run("load Level_Selection", "wait 0.1", "send Level_Selection Select_Level Btn_Level" + number, "wait 1");
     }
 
     [Fact]
@@ -121,5 +134,97 @@ public class GameTests
         Time.timeScale = 0;
         Run("load Level_Selection");
         Assert.Equal(1, Time.timeScale);
+    }
+
+    [Fact]
+    public void A_level_starts_frozen_with_its_controls_hidden_until_the_objective_closes()
+    {
+        Level(4);
+        foreach (var button in new[] { "Btn_Up", "Btn_Down", "Btn_a", "Btn_s", "Btn_w", "Btn_d", "Btn_Zoom", "Btn_Fire", "Btn_Slider" })
+        {
+            Assert.False(Active(button));
+        }
+        Assert.Equal("0 / 5", Get<Text>("Enemy_Bar").text);
+        Run("wait 2");
+        Assert.Equal(0, Time.timeScale);
+        Assert.Equal("60", Get<Text>("Txt_Time").text);
+        Run("send GamePlay Btn_Ok_Click");
+        Assert.Equal(1, Time.timeScale);
+        Assert.False(Active("Panel_Obj"));
+    }
+
+    [Fact]
+    public void The_clock_counts_down_in_play_and_fails_the_level_past_zero()
+    {
+        Level(4);
+        Run("send GamePlay Objective", "wait 0.9");
+        Assert.Equal("60", Get<Text>("Txt_Time").text);
+        Run("wait 0.2");
+        Assert.Equal("59", Get<Text>("Txt_Time").text);
+        Run("wait 59.8");
+        Assert.False(Active("Level_Faild"));
+        Run("wait 0.2");
+        Assert.True(Active("Level_Faild"));
+        Assert.Equal(0, Time.timeScale);
+    }
+
+    [Fact]
+    public void Destroying_every_enemy_completes_the_level_and_unlocks_the_next()
+    {
+        Level(4);
+        PlayerPrefsX.SetBool("level5", true);
+        Run("send GamePlay Objective", "set GamePlay killed_Enemy 2", "set Player_M24_Gun Zooming true");
+        Assert.Equal("2 / 5", Get<Text>("Enemy_Bar").text);
+        Run("destroy Enemy1", "destroy Enemy2", "destroy Enemy3", "destroy Enemy4");
+        Assert.False(Active("Level_Complection"));
+        Run("destroy Enemy5", "wait 0.1");
+        Assert.True(Active("Level_Complection"));
+        Assert.False(PlayerPrefsX.GetBool("level5", true));
+        Assert.False(Get<Gun>("Player_M24_Gun").Zooming);
+        Assert.Equal(0, Time.timeScale);
+    }
+
+    [Fact]
+    public void Pause_freezes_the_level_and_resume_gives_the_player_back()
+    {
+        Level(4);
+        Run("send GamePlay Objective", "set Player enabled false", "set Player_M24_Gun Zooming true", "send GamePlay Show_Pause_panal");
+        Assert.True(Active("Pause_panal"));
+        Assert.False(Get<Gun>("Player_M24_Gun").Zooming);
+        Assert.Equal(0, Time.timeScale);
+        Run("send GamePlay ReSume");
+        Assert.False(Active("Pause_panal"));
+        Assert.Equal(1, Time.timeScale);
+        Assert.True(Get<CharacterController>("Player").enabled);
+    }
+
+    [Fact]
+    public void Restart_and_exit_take_turns_between_the_ad_networks()
+    {
+        GamePlay.Counter = 0;
+        Level(4);
+        Run("send GamePlay ReStart");
+        Assert.Equal(1, Time.timeScale);
+        Assert.Equal("Level_Selection", Engine.scene);
+        Level(4);
+        Run("send GamePlay Exit");
+        Assert.Equal(1, Time.timeScale);
+        Assert.Equal("MainMenu", Engine.scene);
+        Assert.Contains("Unity ad\n", output.ToString().Replace("\r", ""));
+        Assert.Contains("AdMob interstitial\nExit\n", output.ToString().Replace("\r", ""));
+    }
+
+    [Fact]
+    public void Each_level_sets_up_its_player_and_controls()
+    {
+        Level(2);
+        Assert.Equal(20, GameObject.Find("Player").transform.position.z);
+        Assert.Equal("Car_Use", GameObject.Find("Player").transform.parent.gameObject.name);
+        Level(1);
+        Assert.False(Active("Player"));
+        Assert.False(Active("Change_Control"));
+        Level(3);
+        Assert.False(Active("Player"));
+        Assert.True(Active("Change_Control"));
     }
 }
