@@ -91,11 +91,9 @@ public class Program
         {
             var field = c.GetType().GetField(member);
             var property = c.GetType().GetProperty(member);
-            var type = field != null ? field.FieldType : property?.PropertyType;
-            if (type == null) continue;
-            var v = Convert.ChangeType(value, type);
-            if (field != null) field.SetValue(c, v);
-            else property.SetValue(c, v);
+            if (field != null) field.SetValue(c, Convert.ChangeType(value, field.FieldType));
+            else if (property != null) property.SetValue(c, Convert.ChangeType(value, property.PropertyType));
+            else continue;
             return;
         }
         throw new Exception("No member " + member + " on " + obj.name);

@@ -57,7 +57,7 @@ public class GameTests
         output.GetStringBuilder().Clear();
         Program.Main(new string[0]);
         Assert.Equal("Loaded Splash\nLoaded MainMenu\nOpenURL https://example.com/more-games\nOpenURL https://example.com/rate\n"
-            + "AdMob interstitial\nLoaded Level_Selection\nLoaded MainMenu\n", output.ToString().Replace("\r", ""));
+            + "AdMob interstitial\nLoaded Level_Selection\nLoaded MainMenu\n", output.ToString());
     }
 
     static void ShowsOnlyCar(int car, float maskHeight)
@@ -125,7 +125,7 @@ public class GameTests
     public void Level_selection_back_to_the_menu_shows_a_unity_ad()
     {
         Run("load Level_Selection", "send Level_Selection Goto_MainMenu");
-        Assert.Contains("Unity ad\nLoaded MainMenu", output.ToString().Replace("\r", ""));
+        Assert.Contains("Unity ad\nLoaded MainMenu", output.ToString());
     }
 
     [Fact]
@@ -140,7 +140,7 @@ public class GameTests
     public void A_level_starts_frozen_with_its_controls_hidden_until_the_objective_closes()
     {
         Level(4);
-        foreach (var button in new[] { "Btn_Up", "Btn_Down", "Btn_a", "Btn_s", "Btn_w", "Btn_d", "Btn_Zoom", "Btn_Fire", "Btn_Slider" })
+        foreach (var button in FlightButtons.Concat(new[] { "Btn_Zoom", "Btn_Fire", "Btn_Slider" }))
         {
             Assert.False(Active(button));
         }
@@ -210,8 +210,8 @@ public class GameTests
         Run("send GamePlay Exit");
         Assert.Equal(1, Time.timeScale);
         Assert.Equal("MainMenu", Engine.scene);
-        Assert.Contains("Unity ad\n", output.ToString().Replace("\r", ""));
-        Assert.Contains("AdMob interstitial\nExit\n", output.ToString().Replace("\r", ""));
+        Assert.Contains("Unity ad\n", output.ToString());
+        Assert.Contains("AdMob interstitial\nExit\n", output.ToString());
     }
 
     [Fact]
@@ -226,5 +226,74 @@ public class GameTests
         Level(3);
         Assert.False(Active("Player"));
         Assert.True(Active("Change_Control"));
+    }
+
+    static readonly string[] FlightButtons = { "Btn_Up", "Btn_Down", "Btn_a", "Btn_s", "Btn_w", "Btn_d" };
+
+    [Fact]
+    public void The_human_meeting_the_helicopter_hands_over_the_flight_controls_once()
+    {
+        Level(4);
+        Run("send Human OnTriggerEnter Tree");
+        Assert.False(Active("Btn_w"));
+        Run("send Human OnTriggerEnter Helicopter");
+        Assert.All(FlightButtons, button => Assert.True(Active(button)));
+        Assert.True(Get<FollowTargetCamera>("FolowCamera").enabled);
+        Assert.False(Engine.objects.Exists(o => o.name == "Human"));
+    }
+
+    [Fact]
+    public void Landing_on_the_parking_point_hands_over_to_the_sniper()
+    {
+        Level(4);
+        Run("send Human OnTriggerEnter Helicopter", "send Helicopter OnTriggerEnter Tree");
+        Assert.True(Active("Btn_w"));
+        Run("send Helicopter OnTriggerEnter Parking_Point");
+        foreach (var name in FlightButtons.Concat(new[] { "Helicopter", "HelicopterSound", "FolowCamera", "Parking_Point" }))
+        {
+            Assert.False(Active(name));
+        }
+        foreach (var name in new[] { "Player", "Btn_Zoom", "Btn_Fire", "Btn_Slider", "Enemy1" })
+        {
+            Assert.True(Active(name));
+        }
+        Assert.Same(GameObject.Find("FPSmain").transform, Get<MapCanvasController>("MiniMap").playerTransform);
+    }
+
+    [Fact]
+    public void The_helicopter_crashes_into_anything_but_the_parking_point()
+    {
+        Level(4);
+        Run("send GamePlay Objective", "send Heli_Body OnTriggerEnter Parking_Point");
+        Assert.False(Active("Particals"));
+        Run("send Heli_Body OnTriggerEnter Tree");
+        Assert.True(Active("Particals"));
+        Assert.True(Get<AudioSource>("Heli_Body").isPlaying);
+        Assert.True(Get<Rigidbody>("Helicopter").isKinematic);
+        Run("wait 2.8");
+        Assert.False(Active("Level_Faild"));
+        Run("wait 0.2");
+        Assert.True(Active("Level_Faild"));
+        Assert.Equal(0, Time.timeScale);
+    }
+
+    [Fact]
+    public void A_pressed_button_ramps_its_input_up_and_back_down_once_released()
+    {
+        Level(4);
+        Run("send GamePlay Objective", "send Human OnTriggerEnter Helicopter", "send Btn_w OnPointerDown", "wait 0.0625");
+        Assert.Equal(0.46875f, Get<Click_Sensitivity>("Btn_w").input);
+        Run("wait 0.5");
+        Assert.Equal(1, Get<Click_Sensitivity>("Btn_w").input);
+        Run("send Btn_w OnPointerUp", "wait 0.5");
+        Assert.Equal(0, Get<Click_Sensitivity>("Btn_w").input);
+    }
+
+    [Fact]
+    public void The_zoom_slider_sets_the_whole_zoom_index()
+    {
+        Level(4);
+        Run("send Helicopter OnTriggerEnter Parking_Point", "set Btn_Slider value 2.9");
+        Assert.Equal(2, Get<Gun>("Player_M24_Gun").IndexZoom);
     }
 }
