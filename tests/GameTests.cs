@@ -63,7 +63,7 @@ public class GameTests
     static void ShowsOnlyCar(int car, float maskHeight)
     {
         for (int i = 0; i < 3; i++) Assert.Equal(i == car, Active("Car" + i));
-        Assert.Equal(maskHeight, GameObject.Find("Mask").transform.position.y);
+        Assert.Equal(maskHeight, Get<Transform>("Mask").position.y);
     }
 
     [Fact]
@@ -101,9 +101,9 @@ public class GameTests
         PlayerPrefsX.SetBool("level3", false);
         Run("load Level_Selection", "wait 0.1");
         Assert.False(Active("Lock3"));
-        Assert.True(GameObject.Find("Btn_Level3").GetComponent<BoxCollider>().enabled);
+        Assert.True(Get<BoxCollider>("Btn_Level3").enabled);
         Assert.True(Active("Lock10"));
-        Assert.False(GameObject.Find("Btn_Level10").GetComponent<BoxCollider>().enabled);
+        Assert.False(Get<BoxCollider>("Btn_Level10").enabled);
         Run("send Level_Selection Select_Level Btn_Level10", "wait 1");
         Assert.Equal("Level_Selection", Engine.scene);
     }
@@ -113,7 +113,7 @@ public class GameTests
     {
         PlayerPrefsX.SetBool("level3", false);
         Run("load Level_Selection", "wait 0.1", "send Level_Selection Select_Level Btn_Level3");
-        Assert.True(GameObject.Find("Loading").GetComponent<SpriteRenderer>().enabled);
+        Assert.True(Get<SpriteRenderer>("Loading").enabled);
         Run("wait 0.8");
         Assert.Equal("Level_Selection", Engine.scene);
         Run("wait 0.1");
@@ -218,8 +218,8 @@ public class GameTests
     public void Each_level_sets_up_its_player_and_controls()
     {
         Level(2);
-        Assert.Equal(20, GameObject.Find("Player").transform.position.z);
-        Assert.Equal("Car_Use", GameObject.Find("Player").transform.parent.gameObject.name);
+        Assert.Equal(20, Get<Transform>("Player").position.z);
+        Assert.Equal("Car_Use", Get<Transform>("Player").parent.gameObject.name);
         Level(1);
         Assert.False(Active("Player"));
         Assert.False(Active("Change_Control"));
@@ -257,7 +257,7 @@ public class GameTests
         {
             Assert.True(Active(name));
         }
-        Assert.Same(GameObject.Find("FPSmain").transform, Get<MapCanvasController>("MiniMap").playerTransform);
+        Assert.Same(Get<Transform>("FPSmain"), Get<MapCanvasController>("MiniMap").playerTransform);
     }
 
     [Fact]
