@@ -185,7 +185,7 @@ public class GamePlay : MonoBehaviour
         GameObject.Find("HelicopterSound").SetActive(false);
         GameObject.Find("Parking_Point").SetActive(false);
         Enemys.SetActive(true);
-  GameObject.Find("MiniMap").GetComponent<MapCanvasController>().playerTransform=GameObject.Find("FPSmain").gameObject.transform;
+  GameObject.Find("MiniMap").GetComponent<MapCanvasController>().playerTransform=GameObject.Find("FPSmain").transform;
     }
     public void ReSume()
     {
