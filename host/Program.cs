@@ -182,7 +182,7 @@ public class Program
         }
         play.Enemy_Bar = GameObject.Find("Enemy_Bar");
         play.Enemys = Make("Enemys");
-        for (int i = 1; i <= 5; i++)
+        for (int i = 1; i <= play.Total_Enemy; i++)
         {
             Make("Enemy" + i, play.Enemys);
         }
